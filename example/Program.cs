@@ -76,7 +76,7 @@ public static class Program
 
 	static string Seen<T>(Func<T, string> describe) where T : Behaviour
 	{
-		return string.Join(", ", Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null && c.enabled).Select(describe));
+		return string.Join(", ", Engine.Live().Select(g => g.GetComponent<T>()).Where(c => c != null && c.enabled).Select(describe));
 	}
 
 	/// <summary>The pose and each component's public fields.</summary>

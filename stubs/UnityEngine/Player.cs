@@ -112,7 +112,7 @@ namespace UnityEngine
 			Input.touches = touch.HasValue ? new[] { touch.Value } : new Touch[0];
 			Input.keyUp = keyUp;
 			Time.deltaTime = Time.timeScale / 60;
-			Awake(objects.ToList());
+			Awake(objects);
 			Each("Start");
 			Each("Update");
 			foreach (var c in Live().SelectMany(g => g.components).ToList())
@@ -138,7 +138,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<GameObject> Live() { return objects.Where(g => g.activeInHierarchy); }
+		public static IEnumerable<GameObject> Live() { return objects.Where(g => g.activeInHierarchy); }
 		internal static List<Collider> Colliders() { return Live().Select(g => g.GetComponent<Collider>()).Where(c => c != null).ToList(); }
 		static IEnumerable<GameObject> Tree(GameObject g) { return g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g); }
 
