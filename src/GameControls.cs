@@ -29,11 +29,12 @@ public class GameControls : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Escape drops the shared stats before reloading, so the reloaded scene starts with a
-		// fresh instance.
+		// Escape drops the shared stats and restores normal time before reloading, so the reloaded
+		// scene starts with a fresh instance and does not stay paused or slowed.
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
 			GameStatistics.DestroyInstance();
+			Time.timeScale = 1;
 			Application.LoadLevel(Application.loadedLevel);
 		}
 		

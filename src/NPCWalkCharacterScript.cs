@@ -73,7 +73,7 @@ public class NPCWalkCharacterScript : MonoBehaviour
 					gameObject.GetComponent<NavMeshAgent>().acceleration = 0;
 				}
 			}
-			if (startTime + 5 < Time.timeSinceLevelLoad && !gameObject.GetComponent<NavMeshAgent>().enabled)
+			if (!isHit && startTime + 5 < Time.timeSinceLevelLoad && !gameObject.GetComponent<NavMeshAgent>().enabled)
 			{
 				gameObject.GetComponent<NavMeshAgent>().enabled = true;
 				gameObject.GetComponent<NavMeshAgent>().SetDestination(navMeshTargets[0].transform.position);
@@ -93,11 +93,11 @@ public class NPCWalkCharacterScript : MonoBehaviour
 	
 	void OnCollisionEnter(Collision other)
 	{
-		if (other.collider.tag == "Bullet")
+		if (other.collider.tag == "Bullet" && !isHit)
 		{
 			if (isNPCTarget)
 			{
-				// Each bullet collision with a target counts toward the win total in
+				// The first bullet collision with a target counts toward the win total in
 				// GameStatistics.
 				stats.numberOfTargetsDestroyed ++;
 				

@@ -148,6 +148,8 @@ public class GameTests
 		Assert.Contains("gameState 0", Play("Level_1gameplay", "drag 20 0"));
 		Assert.Contains("scene Level_1gameplay, gameState -", Do("escape"));
 		Assert.Equal(90, Program.Find("Gun").transform.eulerAngles.y, 2);
+		Do("tap PauseButton", "escape");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -163,6 +165,11 @@ public class GameTests
 		Assert.True(bride.transform.position.z < -10.6f);
 		Do("wait 4");
 		Assert.NotEqual(firstPoint, walker.destination);
+		GameStatistics.instance.numberOfTargets = 2;
+		Do(Win);
+		Assert.False(Program.Find("Target").GetComponent<NavMeshAgent>().enabled);
+		Do(Win);
+		Assert.Equal(1, GameStatistics.instance.numberOfTargetsDestroyed);
 	}
 
 	[Fact]
