@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
 					if (stats.gameState == 1)
 					{
 						//pause screen
-						HideHeartMenu();
+						HidePauseGameScreen();
 						stats.gameState = 0;
 						Time.timeScale = 1;
 					}
@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
 		timeRemainingText.gameObject.SetActive(false);
 	}
 	
-	public void HideHeartMenu()
+	public void HidePauseGameScreen()
 	{
 		missionStatusScreen.gameObject.SetActive(false);
 		mainMenuButton.gameObject.SetActive(false);
