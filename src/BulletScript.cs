@@ -99,7 +99,7 @@ public class BulletScript : MonoBehaviour {
 			myCam.gameObject.GetComponent<SmoothLookAt>().enabled = true;
 			Instantiate(hitParticles, transform.position, transform.rotation);
 			// Halt the bullet at the impact point.
-			rigidbody.velocity = new Vector3(0, 0, 0);
+			rigidbody.velocity = Vector3.zero;
 			Time.timeScale = 1;
 		}
 		else{

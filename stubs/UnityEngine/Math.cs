@@ -8,7 +8,7 @@ namespace UnityEngine
 
 	public record struct Vector3(float x, float y, float z)
 	{
-		public static readonly Vector3 forward = new Vector3(0, 0, 1);
+		public static readonly Vector3 zero = new Vector3(0, 0, 0), forward = new Vector3(0, 0, 1);
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return a + b * -1; }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
