@@ -1,5 +1,5 @@
 // Plays the example's own scenes with its typed commands and checks what the player sees or what
-// is saved: one test a job of ../shared/jobs.md, then the rules they rest on.
+// is saved: one test for each thing the game does, then the rules they rest on.
 using System;
 using System.IO;
 using UnityEngine;
